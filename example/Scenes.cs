@@ -275,7 +275,9 @@ public static class Scenes {
 		GameObject main = Cam ("Main Camera", "MainCamera", new Vector3 (0, 5, -12));
 		main.AddComponent<CameraMover> ();
 		GameObject uiCam = Cam ("UI Camera", "UICamera", new Vector3 (0, -1000, 0));
-		Add<Light> ("light", null, new Vector3 (0, 30, 0)).gameObject.AddComponent<shadows> ();
+		Light sun = Add<Light> ("light", null, new Vector3 (0, 30, 0));
+		sun.shadows = LightShadows.Soft;
+		sun.gameObject.AddComponent<shadows> ();
 
 		GameController gc = Add<GameController> ("GameController", null, Vector3.zero);
 		gc.gameObject.AddComponent<AudioSource> ();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -11,6 +12,11 @@ using Xunit;
 public static class Game {
 	public static readonly WebServer Web = WebServer.Start ();
 	static string dir;
+
+	// The game's static fields as a new process has them.
+	static readonly Dictionary<FieldInfo, object> statics = typeof (DataController).Assembly.GetTypes ()
+		.SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where (f => !f.IsLiteral && !f.IsInitOnly).ToDictionary (f => f, f => f.GetValue (null));
 
 	static Game () {
 		Scenes.Register ();
@@ -27,12 +33,7 @@ public static class Game {
 
 	// Starts the app again on the same saved data; every static starts over, as in a new process.
 	public static void Launch () {
-		foreach (Type t in typeof (DataController).Assembly.GetTypes ()) {
-			foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
-			}
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke (null, null);
-		}
+		foreach (var field in statics) field.Key.SetValue (null, field.Value);
 		Singleton<AndroidInAppPurchaseManager>.instance = new AndroidInAppPurchaseManager ();
 		Singleton<AndroidGoogleAnalytics>.instance = new AndroidGoogleAnalytics ();
 		AndroidDialog.last = null;
@@ -64,6 +65,7 @@ public static class Game {
 		Application.LoadLevel (Scenes.Code (n));
 		Host.Frame ();
 		Scenes.TargetsIn ();
+		Host.Frame ();
 		return GameController.gc;
 	}
 

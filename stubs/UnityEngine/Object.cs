@@ -26,8 +26,9 @@ namespace UnityEngine {
 		public static void Destroy (Object obj, float t) { if ((object)obj != null) Host.Destroy (obj, t); }
 
 		public static void DontDestroyOnLoad (Object obj) {
+			// Only a root object is kept, with its children.
 			GameObject go = obj as GameObject ?? (obj as Component).gameObject;
-			go.transform.root.gameObject.kept = true;
+			if (go.transform.parent == null) go.kept = true;
 		}
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
