@@ -97,14 +97,10 @@ public static class Game {
 
 	// Goes to the book page of a level, as a hit on its tile does.
 	public static LBLevel OpenPage (int n) {
-		MenuController.menu.lelvels1Screen.SetActive (true);
-		GameObject tile = GameObject.Find (n.ToString ());
-		if (tile == null) {
-			MenuController.menu.lelvels2Screen.SetActive (true);
-			MenuController.menu.lelvels3Screen.SetActive (true);
-			tile = GameObject.Find (n.ToString ());
-		}
-		tile.GetComponent<buttonLevel> ().go2LB ();
+		MenuController menu = MenuController.menu;
+		GameObject screen = n <= 15 ? menu.lelvels1Screen : (n <= 30 ? menu.lelvels2Screen : menu.lelvels3Screen);
+		screen.SetActive (true);
+		screen.transform.Find (n.ToString ()).GetComponent<buttonLevel> ().go2LB ();
 		Host.Run (2.5f);
 		return Page (n);
 	}
