@@ -35,11 +35,11 @@ public static class Program {
 			+ ", 2 for " + page.to2star_int.text + ", 1 for " + page.to1star_int.text + "; record " + page.record_int.text);
 
 		Scenes.Tap (new Vector3 (Screen.width / 2, Screen.height / 2, 0));
-		Say ("play tapped: loading overlay shown: " + DataController.loading.activeSelf);
+		Say ("play tapped: the loading overlay covered the camera at " + DataController.loading.transform.position
+			+ " while " + Application.loadedLevelName + " loaded; now hidden: " + !DataController.loading.activeSelf);
 		Host.Frame ();
 		GameController gc = GameController.gc;
-		Say ("level " + gc.levelNum + " \"" + gc.levelName + "\" (" + Application.loadedLevelName + "), zone " + gc.levelZone
-			+ ", " + gc.currBullets + " balls; loading overlay shown: " + DataController.loading.activeSelf);
+		Say ("level " + gc.levelNum + " \"" + gc.levelName + "\", zone " + gc.levelZone + ", " + gc.currBullets + " balls");
 		Scenes.TargetsIn ();
 		Host.Run (1);
 		Scenes.Tap (new Vector3 (Screen.width / 2, Screen.height / 2, 0));

@@ -292,7 +292,9 @@ public static class Scenes {
 		options.music = Clip ("zone " + zone + " music");
 		gc.platform = Make ("basePlatform", null, Vector3.zero);
 		gc.platform.AddComponent<Renderer> ();
-		for (int i = 0; i < 3; i++) Block ("target", gc.platform, new Vector3 (2 * i - 2, 1, 0));
+		if (n != 2 && n != 3) {
+			for (int i = 0; i < 3; i++) Block ("target", gc.platform, new Vector3 (2 * i - 2, 1, 0));
+		}
 
 		// The interface, seen by the UI camera.
 		GameObject hud = Make ("hud", uiCam, new Vector3 (0, 0, 10));
@@ -319,7 +321,7 @@ public static class Scenes {
 
 		switch (n) {
 		case 2:
-			// A tutorial level.
+			// A tutorial level: its targets drop in once the tutorial is closed.
 			gc.TutorialLevel = true;
 			tutorController tutor = Add<tutorController> ("tutorial", hud, Vector3.zero);
 			tutor.background = Make ("background", tutor.gameObject, Vector3.zero);
@@ -329,27 +331,14 @@ public static class Scenes {
 			ball.gameObject.AddComponent<BoxCollider> ();
 			ball.gameObject.AddComponent<Rigidbody> ().useGravity = false;
 			ball.arrow = Make ("arrow", ball.gameObject, new Vector3 (1, 0, 0));
+			Generate<Generator> (Shapes (3), new Vector3 (0, 10, 0));
 			break;
 		case 3:
 			// Generators drop more targets.
-			spawnObjects shapes = Add<spawnObjects> ("shapes", null, Vector3.zero);
-			shapes.shapes = new[] { Block ("target", null, Vector3.zero), Block ("target", null, Vector3.zero) };
-			foreach (GameObject s in shapes.shapes) s.SetActive (false);
-			Generator g = Add<Generator> ("generator", null, new Vector3 (-5, 10, 0));
-			g.gameObject.AddComponent<AudioSource> ().clip = Clip ("generator");
-			g.container = shapes;
-			g.spawnPoint = g.transform;
-			g.Bzz = g.gameObject.AddComponent<ParticleSystem> ();
-			g.period = 0.5f;
-			g.delay = 0.5f;
-			GeneratorPushka gun = Add<GeneratorPushka> ("cannon", null, new Vector3 (5, 10, 0));
-			gun.gameObject.AddComponent<AudioSource> ().clip = Clip ("cannon");
-			gun.container = shapes;
-			gun.spawnPoint = gun.transform;
-			gun.Bzz = gun.gameObject.AddComponent<ParticleSystem> ();
-			gun.speed = 10;
-			gun.period = 0.5f;
-			gun.delay = 0.5f;
+			for (int i = 0; i < 3; i++) Block ("target", gc.platform, new Vector3 (2 * i - 2, 1, 0));
+			spawnObjects shapes = Shapes (2);
+			Generate<Generator> (shapes, new Vector3 (-5, 10, 0));
+			Generate<GeneratorPushka> (shapes, new Vector3 (5, 10, 0)).speed = 10;
 			break;
 		case 4:
 			// Wind, with its bar and a calm zone over the platform.
@@ -387,6 +376,31 @@ public static class Scenes {
 			sign.time = 0.5f;
 			break;
 		}
+	}
+
+	static spawnObjects Shapes (int count) {
+		spawnObjects shapes = Add<spawnObjects> ("shapes", null, Vector3.zero);
+		shapes.shapes = new GameObject[count];
+		for (int i = 0; i < count; i++) {
+			shapes.shapes[i] = Block ("target", null, Vector3.zero);
+			shapes.shapes[i].SetActive (false);
+		}
+		return shapes;
+	}
+
+	// A generator or a cannon, that drops the shapes one by one.
+	static T Generate<T> (spawnObjects shapes, Vector3 position) where T : Component, new() {
+		GameObject go = Make (typeof (T).Name, null, position);
+		go.AddComponent<AudioSource> ().clip = Clip (typeof (T).Name);
+		go.AddComponent<ParticleSystem> ();
+		T g = go.AddComponent<T> ();
+		dynamic d = g;
+		d.container = shapes;
+		d.spawnPoint = go.transform;
+		d.Bzz = go.GetComponent<ParticleSystem> ();
+		d.period = 0.5f;
+		d.delay = 0.5f;
+		return g;
 	}
 
 	static GameObject Block (string tag, GameObject parent, Vector3 local) {

@@ -20,15 +20,18 @@ public class iTween : MonoBehaviour {
 		return table;
 	}
 
-	// A new move replaces the one that the object is running.
+	// A new move replaces the one that the object is running; the same move again lets it go on.
 	public static void MoveTo (GameObject target, Hashtable args) {
+		bool isLocal = args.ContainsKey ("isLocal") && (bool)args["isLocal"];
+		Vector3 to = (Vector3)args["position"];
 		foreach (iTween old in target.GetComponents<iTween> ()) {
+			if (old.enabled && old.isLocal == isLocal && (old.to - to).sqrMagnitude < 1e-8f) return;
 			old.enabled = false;
 			Destroy (old);
 		}
 		iTween tween = target.AddComponent<iTween> ();
-		tween.isLocal = args.ContainsKey ("isLocal") && (bool)args["isLocal"];
-		tween.to = (Vector3)args["position"];
+		tween.isLocal = isLocal;
+		tween.to = to;
 		tween.time = args.ContainsKey ("time") ? Convert.ToSingle (args["time"]) : 1;
 		tween.ease = args.ContainsKey ("easeType") ? (EaseType)args["easeType"] : EaseType.linear;
 		tween.from = tween.isLocal ? target.transform.localPosition : target.transform.position;
