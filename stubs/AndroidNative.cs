@@ -10,12 +10,10 @@ public class Singleton<T> where T : new() {
 }
 
 public class CEvent {
-	public string name;
 	public object data;
 	public object dispatcher;
 
-	public CEvent (string name, object data, object dispatcher) {
-		this.name = name;
+	public CEvent (object data, object dispatcher) {
 		this.data = data;
 		this.dispatcher = dispatcher;
 	}
@@ -35,7 +33,7 @@ public class EventDispatcher {
 
 	public void dispatch (string eventName, object data) {
 		if (!listeners.ContainsKey (eventName)) return;
-		foreach (Action<CEvent> handler in listeners[eventName].ToArray ()) handler (new CEvent (eventName, data, this));
+		foreach (Action<CEvent> handler in listeners[eventName].ToArray ()) handler (new CEvent (data, this));
 	}
 }
 

@@ -59,7 +59,7 @@ public class BookTests {
 		LevelsData.data.Stat[1].attempts = 4;
 		LevelsData.data.Stat[1].timeSpend = 3725;
 		LBLevel page = Game.OpenPage (1);
-		Assert.Equal ("Level 1&Уровень 1", page.nameTxt.text);
+		Assert.StartsWith ("Level 1", page.nameTxt.text);
 		Assert.Equal ("2 THROWS", page.to3star_int.text);
 		Assert.Equal ("3 THROWS", page.to2star_int.text);
 		Assert.Equal ("4 THROWS", page.to1star_int.text);

@@ -319,7 +319,7 @@ public class MenuTests {
 
 		GameObject.Find ("testData").GetComponent<testData> ().showGUI = true;
 		Scenes.Tap (new Vector3 (35, 480 - 325, 0));
-		Assert.Equal (46, Enumerable.Range (0, 1).Select (i => File.ReadAllText (file).Split ("<Stats>").Length - 1).Single ());
+		Assert.Equal (47, File.ReadAllText (file).Split ("<Stats>").Length);
 	}
 
 	[Fact]

@@ -63,7 +63,7 @@ namespace UnityEngine {
 		public static float time { get; internal set; }
 	}
 
-	public enum KeyCode { None, Escape, R, Space, Return }
+	public enum KeyCode { None, Escape, R }
 
 	public static class Input {
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode> ();
@@ -93,7 +93,6 @@ namespace UnityEngine {
 		// The mouse's movement since the last frame.
 		public static float GetAxis (string axis) {
 			if (axis == "Mouse X") return (mousePosition.x - lastMouse.x) * 0.1f;
-			if (axis == "Mouse Y") return (mousePosition.y - lastMouse.y) * 0.1f;
 			return 0;
 		}
 

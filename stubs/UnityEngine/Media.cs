@@ -38,13 +38,8 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public float volume = 1;
 		public AudioClip clip;
-		public bool isPlaying { get; private set; }
-
-		public void Play () {
-			isPlaying = clip != null;
-			Heard (clip);
-		}
-		public void Stop () { isPlaying = false; }
+		public void Play () { Heard (clip); }
+		public void Stop () { }
 		public void PlayOneShot (AudioClip c) { Heard (c); }
 
 		void Heard (AudioClip c) {
@@ -58,7 +53,6 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Component {
-		public bool enabled = true;
 		public Material material = new Material ();
 	}
 
@@ -69,8 +63,7 @@ namespace UnityEngine {
 	}
 
 	public class ParticleSystem : Component {
-		public bool isPlaying { get; private set; }
-		public void Play () { isPlaying = true; }
+		public void Play () { }
 	}
 
 	public class Mesh : Object {

@@ -213,7 +213,6 @@ namespace UnityEngine {
 		public Vector3 localScale = Vector3.one;
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 
 		// Setting the parent keeps the world position and rotation.
 		public Transform parent {
@@ -261,7 +260,6 @@ namespace UnityEngine {
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
 		public void Rotate (Vector3 axis, float angle) { localRot = localRot * Quaternion.AngleAxis (angle, axis); }
 
-		public void Translate (Vector3 translation) { Translate (translation, Space.Self); }
 		public void Translate (Vector3 translation, Space relativeTo) {
 			position = position + (relativeTo == Space.Self ? TransformDirection (translation) : translation);
 		}

@@ -40,21 +40,18 @@ namespace UnityEngine {
 	}
 
 	public class Collider : Component {
-		public bool enabled = true;
 		public bool isTrigger;
 
 		internal virtual Vector3 Size { get { return Vector3.one; } }
 	}
 
 	public class BoxCollider : Collider {
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		internal override Vector3 Size { get { return size; } }
 	}
 
 	public class ConstantForce : Behaviour {
-		public Vector3 force;
 		public Vector3 torque;
 	}
 
@@ -62,16 +59,12 @@ namespace UnityEngine {
 		public Collision (GameObject other) { gameObject = other; }   // host's part: a contact to deliver
 
 		public GameObject gameObject { get; private set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public Collider collider { get { return gameObject.collider; } }
 	}
 
 	public struct RaycastHit {
 		public Collider collider;
 		public Vector3 point;
 		public float distance;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics {
@@ -84,7 +77,7 @@ namespace UnityEngine {
 				if (go.layer == 2 || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components) {
 					Collider col = c as Collider;
-					if (col == null || !col.enabled) continue;
+					if (col == null) continue;
 					float t;
 					if (Enter (ray, col, out t) && t < best) {
 						best = t;
@@ -100,8 +93,7 @@ namespace UnityEngine {
 		static bool Enter (Ray ray, Collider col, out float t) {
 			Transform tr = col.transform;
 			Vector3 half = Vector3.Scale (col.Size, tr.lossyScale) / 2;
-			BoxCollider box = col as BoxCollider;
-			Vector3 c = tr.position + (box != null ? tr.TransformDirection (Vector3.Scale (box.center, tr.lossyScale)) : Vector3.zero);
+			Vector3 c = tr.position;
 			float[] o = { ray.origin.x - c.x, ray.origin.y - c.y, ray.origin.z - c.z };
 			float[] d = { ray.direction.x, ray.direction.y, ray.direction.z };
 			float[] h = { Math.Abs (half.x), Math.Abs (half.y), Math.Abs (half.z) };
