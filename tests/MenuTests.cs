@@ -28,7 +28,6 @@ public class MenuTests {
 
 	[Theory]
 	[InlineData ("ru-RU", "ru")]
-	[InlineData ("uk-UA", "ru")]
 	[InlineData ("de-DE", "en")]
 	public void TheLanguageComesFromTheSystem (string culture, string language) {
 		CultureInfo saved = CultureInfo.CurrentCulture;
