@@ -67,7 +67,6 @@ public static class Program {
 		Say ("back three times: exit screen shown: " + menu.exitScreen.activeSelf);
 		Scenes.Hit (GameObject.Find ("yes"));
 		Host.Run (1);
-		web.online = false;
 		Directory.Delete (dir, true);
 		return Host.quit ? 0 : 1;
 	}
