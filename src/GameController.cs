@@ -459,8 +459,8 @@ public class GameController : MonoBehaviour {
 	}
 
 	public void updateCamXZ (int i) {
-		if (levelNum+1 <= 45) {
-			// Example: levelNum 10 with i 1 gives -15*(23-11) = -180. Past level 44 a fixed
+		if (levelNum+i <= 45) {
+			// Example: levelNum 10 with i 1 gives -15*(23-11) = -180. Past level 45 a fixed
 			// position is used.
 			DataController.data.xPos = -15*(23 - (levelNum + i));
 			DataController.data.startZPos = 300;

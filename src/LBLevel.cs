@@ -30,6 +30,7 @@ public class LBLevel : MonoBehaviour {
 	public tk2dTextMesh tip;
 
 	bool opened;
+	bool shifted; // строки таблицы зон 2 и 3 сдвинуты вверх
 	int levelNum; // порядковый номер уровня
 	int levelZone;
 	int levelIndex;
@@ -54,7 +55,10 @@ public class LBLevel : MonoBehaviour {
 		// row.
 		levelIndex = LevelsData.data.GetLevelIndexByCode(levelCode);
 
-		nameTxt.text = LevelsData.data.Info[levelIndex].name; // название уровня подгружается по находу
+		// Names are stored as "english&russian"; the page shows the part for the language.
+		string lvlName = LevelsData.data.Info[levelIndex].name; // название уровня подгружается по находу
+		if(PlayerPrefs.GetString("Language") == "ru") nameTxt.text = lvlName.Remove(0, lvlName.IndexOf('&') + 1);
+		else nameTxt.text = lvlName.Remove(lvlName.IndexOf('&'));
 
 
 
@@ -78,8 +82,8 @@ public class LBLevel : MonoBehaviour {
 		TimeSpan t = TimeSpan.FromSeconds(LevelsData.data.Stat[levelNum].timeSpend);
 		string timeStr = t.ToString();
 		string format = "{0:D2}:{1:D2}:{2:D2}";
-		// Hours only, no days: 90061 seconds (1 day 1 h 1 min 1 s) shows as "01:01:01".
-		timeStr = string.Format(format, t.Hours, t.Minutes, t.Seconds);
+		// Total hours: 90061 seconds (1 day 1 h 1 min 1 s) shows as "25:01:01".
+		timeStr = string.Format(format, (int)t.TotalHours, t.Minutes, t.Seconds);
 		timeSpendTxt.text = timeStr;
 
 		tip.gameObject.SetActive(false);
@@ -123,17 +127,18 @@ public class LBLevel : MonoBehaviour {
 
 
 			// These clip and offset values move the chart icons up to replace the hidden first
-			// row; they are applied with -=, so this runs once per OnEnable and stacks if the page
-			// is enabled again.
-			chartStars[1].ClipRect = new Rect(0.35f, 0, 1, 1);
-			chartStars[1].gameObject.transform.localPosition -= new Vector3(0.1f, 0.2f, 0);
+			// row; they are applied with -=, so only the first time the page is enabled.
+			if (!shifted) {
+				chartStars[1].ClipRect = new Rect(0.35f, 0, 1, 1);
+				chartStars[1].gameObject.transform.localPosition -= new Vector3(0.1f, 0.2f, 0);
 
 
-			chartStars[2].ClipRect = new Rect(0.35f, 0, 1, 1);
-			chartStars[2].gameObject.transform.localPosition -= new Vector3(0.1f, 0.2f, 0);
+				chartStars[2].ClipRect = new Rect(0.35f, 0, 1, 1);
+				chartStars[2].gameObject.transform.localPosition -= new Vector3(0.1f, 0.2f, 0);
 
-			to2star_int.gameObject.transform.localPosition -= new Vector3(0f,0.2f,0);
-			to3star_int.gameObject.transform.localPosition -= new Vector3(0f,0.2f,0);
+				to2star_int.gameObject.transform.localPosition -= new Vector3(0f,0.2f,0);
+				to3star_int.gameObject.transform.localPosition -= new Vector3(0f,0.2f,0);
+			}
 
 			stars[1].transform.localPosition = new Vector3(-0.7f, 0.28f, 0);
 		
@@ -171,10 +176,12 @@ public class LBLevel : MonoBehaviour {
 			emptyStars[2].transform.localPosition = new Vector3(0, 0.28f, 0);
 
 
-			chartStars[2].ClipRect = new Rect(0.67f, 0, 1, 1);
-			chartStars[2].gameObject.transform.localPosition -= new Vector3(0.2f, 0.4f, 0);
+			if (!shifted) {
+				chartStars[2].ClipRect = new Rect(0.67f, 0, 1, 1);
+				chartStars[2].gameObject.transform.localPosition -= new Vector3(0.2f, 0.4f, 0);
 
-			to3star_int.gameObject.transform.localPosition -= new Vector3(0f,0.4f,0);
+				to3star_int.gameObject.transform.localPosition -= new Vector3(0f,0.4f,0);
+			}
 
 			stars[2].transform.localPosition = new Vector3(0, 0.28f, 0);
 	
@@ -202,6 +209,7 @@ public class LBLevel : MonoBehaviour {
 
 			break;
 		}
+		shifted = true;
 
 		// открыт ли уровень, или надо сделать его красным
 		if (DataController.data.proVer) openLevel();
@@ -248,24 +256,24 @@ public class LBLevel : MonoBehaviour {
 
 
 	/// <summary>
-	/// Russian uses the singular for 1, a paucal form for 2-4 and the genitive plural otherwise; 21
-	/// or 22 fall to the plural form here.
+	/// Russian uses the singular for a last digit of 1, a paucal form for 2-4 and the genitive
+	/// plural otherwise; 11-14 always take the genitive plural.
 	/// </summary>
 	public string GetGoodTextThrows(int stars) { // получение кол-ва бросков + правильное окончание слова
 		string text = string.Empty;
 		if(PlayerPrefs.GetString("Language") == "ru") {
-			switch (stars) {
+			switch (stars % 100 >= 11 && stars % 100 <= 14 ? 0 : stars % 10) {
 			case 1 :
-				text = "1 БРОСОК";
+				text = stars + " БРОСОК";
 				break;
 			case 2 :
-				text = "2 БРОСКА";
+				text = stars + " БРОСКА";
 				break;
 			case 3 :
-				text = "3 БРОСКА";
+				text = stars + " БРОСКА";
 				break;
 			case 4 :
-				text = "4 БРОСКА";
+				text = stars + " БРОСКА";
 				break;
 			default :
 				text = stars.ToString() + " БРОСКОВ";
@@ -282,9 +290,8 @@ public class LBLevel : MonoBehaviour {
 	public string GetGoodTextStars(int stars) { // получение кол-ва зеведочек + правильное окончание слова
 		string text = string.Empty;
 		if(PlayerPrefs.GetString("Language") == "ru") {
-			// Unlike throws, stars use the last digit: 21 gets the singular and 22 the paucal;
-			// 11-14 still follow the last digit.
-			switch (stars % 10) {
+			// As throws: the last digit decides, and 11-14 take the genitive plural.
+			switch (stars % 100 >= 11 && stars % 100 <= 14 ? 0 : stars % 10) {
 			case 1 :
 				text = " ЗВЕЗДУ";
 				break;

@@ -57,14 +57,14 @@ public class BookTests {
 	public void TheBookPageShowsTheLevelItsThresholdsAndProgress () {
 		Game.Menu ();
 		LevelsData.data.Stat[1].attempts = 4;
-		LevelsData.data.Stat[1].timeSpend = 3725;
+		LevelsData.data.Stat[1].timeSpend = 90061;
 		LBLevel page = Game.OpenPage (1);
-		Assert.StartsWith ("Level 1", page.nameTxt.text);
+		Assert.Equal ("Level 1", page.nameTxt.text);
 		Assert.Equal ("2 THROWS", page.to3star_int.text);
 		Assert.Equal ("3 THROWS", page.to2star_int.text);
 		Assert.Equal ("4 THROWS", page.to1star_int.text);
 		Assert.Equal ("4", page.attempts_int.text);
-		Assert.Equal ("01:02:05", page.timeSpendTxt.text);
+		Assert.Equal ("25:01:01", page.timeSpendTxt.text);
 		Assert.Equal ("UNCOMPLETED!", page.record_int.text);
 		Assert.True (page.buttonPlay.gameObject.activeSelf);
 		Assert.False (page.stars[0].activeSelf);
@@ -79,6 +79,9 @@ public class BookTests {
 		page.showTip ();
 		Assert.True (page.tip.gameObject.activeSelf);
 		Assert.False (page.stars[0].activeInHierarchy || page.to1star_int.gameObject.activeSelf);
+
+		PlayerPrefs.SetString ("Language", "ru");
+		Assert.Equal ("Уровень 1", Game.OpenPage (1).nameTxt.text);
 	}
 
 	[Fact]
@@ -101,10 +104,9 @@ public class BookTests {
 	}
 
 	[Theory]
-	[InlineData ("ru", 1, "1 БРОСОК", "1 ЗВЕЗДУ")]
-	[InlineData ("ru", 3, "3 БРОСКА", "3 ЗВЕЗДЫ")]
-	[InlineData ("ru", 11, "11 БРОСКОВ", "11 ЗВЕЗДУ")]
-	[InlineData ("ru", 22, "22 БРОСКОВ", "22 ЗВЕЗДЫ")]
+	[InlineData ("ru", 21, "21 БРОСОК", "21 ЗВЕЗДУ")]
+	[InlineData ("ru", 22, "22 БРОСКА", "22 ЗВЕЗДЫ")]
+	[InlineData ("ru", 13, "13 БРОСКОВ", "13 ЗВЕЗД")]
 	[InlineData ("ru", 25, "25 БРОСКОВ", "25 ЗВЕЗД")]
 	[InlineData ("en", 1, "1 THROW", "1 STAR")]
 	[InlineData ("en", 2, "2 THROWS", "2 STARS")]
@@ -130,6 +132,15 @@ public class BookTests {
 		Game.OpenPage (45);
 		menu.LevelBookRight ();
 		Assert.Equal (330, CameraMover.newX);
+
+		// Zone 2 moves its chart up once, however often the page is shown.
+		Game.OpenPage (17);
+		menu.LevelBookRight ();
+		Host.Run (2);
+		menu.LevelBookLeft ();
+		Host.Run (2);
+		Assert.Equal (-0.7f, Game.Page (17).chartStars[1].transform.localPosition.y, 3);
+		Assert.Equal (-0.2f, Game.Page (17).to3star_int.transform.localPosition.y, 3);
 	}
 
 	[Theory]

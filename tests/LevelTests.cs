@@ -181,6 +181,11 @@ public class LevelTests {
 		Assert.Equal (Scenes.PageSpot (10).x, CameraMover.newX);
 		Assert.True (MenuController.menu.LevelsBook.activeSelf);
 		Assert.True (Game.Page (10).enabled);
+
+		Game.Level (45).loadMenu ();
+		Host.Frame ();
+		Host.Run (2.5f);
+		Assert.True (Game.Page (45).enabled);
 	}
 
 	[Fact]
