@@ -109,9 +109,8 @@ public static class Scenes {
 				to3star = zone + 1, to2star = zone + 2, to1star = zone + 3 });
 		}
 		for (int n = 0; n <= Levels; n++) ld.Stat.Add (new LevelsData.Stats ());
-		// The overlay travels with the data object; its script wakes when DataController.showLoading
-		// enables it.
-		Add<loading> ("loading", data, new Vector3 (0, -500, 0)).enabled = false;
+		// The overlay travels with the data object; DataController.showLoading shows it.
+		Add<loading> ("loading", data, new Vector3 (0, -500, 0));
 		Add<testData> ("testData", null, Vector3.zero).Stat = new List<testData.Stats> ();
 
 		Sounds ();

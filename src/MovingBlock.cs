@@ -14,7 +14,7 @@ public class MovingBlock:MonoBehaviour {
 		if(zeroGravity){
 
 			float power = Random.Range(5, 10);
-			float ran = Random.Range(1, 2);
+			float ran = Random.Range(1, 3);
 			if(ran == 2f) ran = -1;
 			rigidbody.useGravity = false;
 			rigidbody.AddTorque(ran*power, ran*power, ran*power);
@@ -56,11 +56,13 @@ public class MovingBlock:MonoBehaviour {
 	}
 
 	void OnCollisionEnter(Collision other){
-		if(other.gameObject.rigidbody.velocity.magnitude > 0.5f ||
+		// A static collider, such as the ground, has no rigidbody and stands still.
+		float otherVel = other.gameObject.rigidbody != null ? other.gameObject.rigidbody.velocity.magnitude : 0f;
+		if(otherVel > 0.5f ||
 			rigidbody.velocity.magnitude > 0.5f){
 			if(DataController.data.sound && timer > 0.25f){
 				timer = 0f;
-				float power = other.gameObject.rigidbody.velocity.magnitude + rigidbody.velocity.magnitude;
+				float power = otherVel + rigidbody.velocity.magnitude;
 				audio.volume = power;
 				rigidbody.constraints = RigidbodyConstraints.None;
 				if(other.gameObject.tag == "glass"){
@@ -73,7 +75,7 @@ public class MovingBlock:MonoBehaviour {
 
 	}
 
-	void OnHUI(){
+	void OnGUI(){
 		if(showVel){
 			GUI.Label(new Rect(10, 60, 1000, 20), "angularVelocity =  " + rigidbody.angularVelocity.sqrMagnitude.ToString());
 			GUI.Label(new Rect(10, 80, 1000, 20), "velocity =  " + rigidbody.velocity.sqrMagnitude.ToString());

@@ -27,7 +27,7 @@ public class appear : MonoBehaviour {
 		iTween.MoveTo(gameObject, iTween.Hash("position", startPos, "isLocal", true, "time", time, "easeType", iTween.EaseType.easeOutCubic));
 		if(timeBeforeAway > 0){
 			yield return new WaitForSeconds(delay + time + timeBeforeAway);
-			iTween.MoveTo(gameObject, iTween.Hash("position", distance, "isLocal", true, "time", time, "easeType", iTween.EaseType.easeOutCubic));
+			iTween.MoveTo(gameObject, iTween.Hash("position", startPos + distance, "isLocal", true, "time", time, "easeType", iTween.EaseType.easeOutCubic));
 			if(awayDie){
 				Destroy(gameObject, time + 0.5f);
 			}

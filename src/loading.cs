@@ -24,6 +24,9 @@ public class loading : MonoBehaviour
 	
 	void OnEnable()
 	{
+		// Only the kept overlay covers a switch: the scene's first enable comes before Start, and a
+		// copy that a scene load brings is destroyed.
+		if (data != this) return;
 		// Requires an active object tagged UICamera whenever this is enabled.
 		GameObject.FindWithTag("UICamera").SetActive(false);
 		transform.position = Camera.main.transform.position;

@@ -5,11 +5,21 @@ using UnityEngine;
 /// </summary>
 public class screenChange : MonoBehaviour 
 {
+	static screenChange data;
 	
 	// Use this for initialization
 	void Start () 
 	{
-		DontDestroyOnLoad(gameObject);
+		// One toggle is kept; the copy that a reload of its scene brings destroys itself.
+		if (data == null)
+		{
+			DontDestroyOnLoad(gameObject);
+			data = this;
+		}
+		else if (data != this)
+		{
+			Destroy(gameObject);
+		}
 	}
 	
 	void OnMouseUp()

@@ -113,7 +113,8 @@ public class tutorController : MonoBehaviour {
     IEnumerator hideWindow(GameObject o)
     {
         yield return new WaitForSeconds(1);
-        o.SetActive(false);
+        // A page swiped back to within the second stays shown.
+        if (o != windows[windex]) o.SetActive(false);
     }
     //дожидается выполнения анимации
     IEnumerator hideTutorAndStart()

@@ -133,14 +133,18 @@ public class BookTests {
 		menu.LevelBookRight ();
 		Assert.Equal (330, CameraMover.newX);
 
-		// Zone 2 moves its chart up once, however often the page is shown.
-		Game.OpenPage (17);
-		menu.LevelBookRight ();
-		Host.Run (2);
-		menu.LevelBookLeft ();
-		Host.Run (2);
+		// Zones 2 and 3 move their charts up once, however often the page is shown.
+		foreach (int level in new[] { 17, 32 }) {
+			Game.OpenPage (level);
+			menu.LevelBookRight ();
+			Host.Run (2);
+			menu.LevelBookLeft ();
+			Host.Run (2);
+		}
 		Assert.Equal (-0.7f, Game.Page (17).chartStars[1].transform.localPosition.y, 3);
 		Assert.Equal (-0.2f, Game.Page (17).to3star_int.transform.localPosition.y, 3);
+		Assert.Equal (-1.4f, Game.Page (32).chartStars[2].transform.localPosition.y, 3);
+		Assert.Equal (-0.4f, Game.Page (32).to3star_int.transform.localPosition.y, 3);
 	}
 
 	[Theory]
@@ -201,6 +205,10 @@ public class BookTests {
 		Assert.Equal (1, tutor.windex);
 		Game.Swipe (0, -100);
 		Assert.Equal (0, tutor.windex);
+		// The page swiped back to within the second stays once the hide of the one left is due.
+		Host.Run (1.1f);
+		Assert.True (tutor.windows[0].activeSelf);
+		Assert.False (tutor.windows[1].activeSelf);
 		Game.Swipe (0, 100);
 		Game.Swipe (0, 100);
 		Assert.Equal (1, GameObject.FindGameObjectsWithTag ("snaryad").Length);

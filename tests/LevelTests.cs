@@ -30,6 +30,8 @@ public class LevelTests {
 		Host.Frame ();
 		Assert.Equal (0, Application.loadedLevel);
 		Assert.False (DataController.loading.activeSelf);
+		// The copy that came with the menu leaves its interface camera on.
+		Assert.NotNull (GameObject.FindWithTag ("UICamera"));
 	}
 
 	[Fact]
@@ -254,7 +256,13 @@ public class LevelTests {
 		block.SendMessage ("OnCollisionEnter", new Collision (brick));
 		Assert.StartsWith ("sound: knock", Host.output[Host.output.Count - 1]);
 
+		// A moving block knocks on the ground too, which has no rigidbody.
 		block.rigidbody.velocity = new Vector3 (1, 0, 0);
+		Host.Run (0.3f);
+		Host.output.Clear ();
+		block.SendMessage ("OnCollisionEnter", new Collision (new GameObject ("ground")));
+		Assert.StartsWith ("sound: knock", Host.output[Host.output.Count - 1]);
+
 		Host.PhysicsStep = () => block.SendMessage ("OnTriggerStay", gc.collider);
 		Scenes.TargetsOut ();
 		Host.Run (0.5f);
