@@ -217,9 +217,9 @@ public class GameController : MonoBehaviour {
 					if (Input.GetMouseButtonUp (0) && timer > ReloadDelay && (currBullets > 0 || isUnlim)) {
 						if (!menuShow) {
 							RaycastHit hit;
-							Ray ear = UICamera.ScreenPointToRay (Input.mousePosition);
+							Ray uiRay = UICamera.ScreenPointToRay (Input.mousePosition);
 							// A tap that hits a collider seen by the UI camera does not throw.
-							if (!Physics.Raycast (ear, out hit)) {
+							if (!Physics.Raycast (uiRay, out hit)) {
 								Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 								GameObject cube = (GameObject)Instantiate (brick, ray.origin, Quaternion.identity);
 								if (cube.GetComponent<Rigidbody>() != null) {

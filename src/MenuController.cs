@@ -129,17 +129,17 @@ public class MenuController : MonoBehaviour {
 		if (Input.GetMouseButtonUp(0) && timer > ReloadDelay && !swiping && canThrow && DataController.data.splashed) {
 
 			RaycastHit hit;
-			Ray ray = UICamera.ScreenPointToRay(Input.mousePosition);
+			Ray uiRay = UICamera.ScreenPointToRay(Input.mousePosition);
 
 			// Taps on layers 5 and 8 hit UI, so no brick is thrown.
-			if (Physics.Raycast(ray, out hit) && (hit.collider.gameObject.layer == 5 || hit.collider.gameObject.layer == 8)) {
+			if (Physics.Raycast(uiRay, out hit) && (hit.collider.gameObject.layer == 5 || hit.collider.gameObject.layer == 8)) {
 				// не кидаем...
 			}
 			else {
-				Ray eras = Camera.main.ScreenPointToRay(Input.mousePosition);
-				GameObject brickInstance = (GameObject)Instantiate(brick, eras.origin, Quaternion.identity);
+				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+				GameObject brickInstance = (GameObject)Instantiate(brick, ray.origin, Quaternion.identity);
 				if (brickInstance.rigidbody != null) {
-					brickInstance.rigidbody.velocity = eras.direction * 25f;
+					brickInstance.rigidbody.velocity = ray.direction * 25f;
 					brickInstance.rigidbody.angularVelocity = new Vector3(Random.Range(-5,5), Random.Range(-5,5), Random.Range(-5,5));
 					timer = 0;
 				}
