@@ -292,8 +292,8 @@ public class GameController : MonoBehaviour {
 	}
 
 	void DestroyBlock (GameObject o) {
-		GameObject tmp = (GameObject)Instantiate (Resources.Load("Prefabs/mashines/Bzzz"), o.transform.position, Quaternion.identity);
-		Destroy (tmp, 1f);
+		GameObject effect = (GameObject)Instantiate (Resources.Load("Prefabs/mashines/Bzzz"), o.transform.position, Quaternion.identity);
+		Destroy (effect, 1f);
 		Destroy (o);
 	}
 

@@ -13,8 +13,8 @@ public class deadCollider: MonoBehaviour
 	public void DestroyBlock(GameObject o)
 	{	
 		// The effect prefab must exist under Resources.
-		var gameController = (GameObject)Instantiate(Resources.Load("Prefabs/mashines/Bzzz"),o.transform.position,Quaternion.identity);
-			Destroy(gameController,1f);	
+		var effect = (GameObject)Instantiate(Resources.Load("Prefabs/mashines/Bzzz"),o.transform.position,Quaternion.identity);
+			Destroy(effect,1f);	
 		Destroy(o);
 	}
 }
