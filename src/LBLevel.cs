@@ -259,30 +259,30 @@ public class LBLevel : MonoBehaviour {
 	/// Russian uses the singular for a last digit of 1, a paucal form for 2-4 and the genitive
 	/// plural otherwise; 11-14 always take the genitive plural.
 	/// </summary>
-	public string GetGoodTextThrows(int stars) { // получение кол-ва бросков + правильное окончание слова
+	public string GetGoodTextThrows(int throws) { // получение кол-ва бросков + правильное окончание слова
 		string text = string.Empty;
 		if(PlayerPrefs.GetString("Language") == "ru") {
-			switch (stars % 100 >= 11 && stars % 100 <= 14 ? 0 : stars % 10) {
+			switch (throws % 100 >= 11 && throws % 100 <= 14 ? 0 : throws % 10) {
 			case 1 :
-				text = stars + " БРОСОК";
+				text = throws + " БРОСОК";
 				break;
 			case 2 :
-				text = stars + " БРОСКА";
+				text = throws + " БРОСКА";
 				break;
 			case 3 :
-				text = stars + " БРОСКА";
+				text = throws + " БРОСКА";
 				break;
 			case 4 :
-				text = stars + " БРОСКА";
+				text = throws + " БРОСКА";
 				break;
 			default :
-				text = stars.ToString() + " БРОСКОВ";
+				text = throws.ToString() + " БРОСКОВ";
 				break;
 			}
 		}
 		else {
-			if(stars == 1) text = stars.ToString() + " THROW";
-			else text = stars.ToString() + " THROWS";
+			if(throws == 1) text = throws.ToString() + " THROW";
+			else text = throws.ToString() + " THROWS";
 		}
 		return text;
 	}
