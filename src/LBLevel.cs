@@ -80,11 +80,8 @@ public class LBLevel : MonoBehaviour {
 
 		// время затраченное на все попытки
 		TimeSpan t = TimeSpan.FromSeconds(LevelsData.data.Stat[levelNum].timeSpend);
-		string timeStr = t.ToString();
-		string format = "{0:D2}:{1:D2}:{2:D2}";
 		// Total hours: 90061 seconds (1 day 1 h 1 min 1 s) shows as "25:01:01".
-		timeStr = string.Format(format, (int)t.TotalHours, t.Minutes, t.Seconds);
-		timeSpendTxt.text = timeStr;
+		timeSpendTxt.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)t.TotalHours, t.Minutes, t.Seconds);
 
 		tip.gameObject.SetActive(false);
 
