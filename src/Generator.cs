@@ -30,7 +30,7 @@ public class Generator : MonoBehaviour {
 			// Spawns one shape per period after the delay, only while canPlay. The timer keeps
 			// running while paused, so a spawn fires as soon as play resumes.
 			if (timer > period && i < count && GameController.gc.canPlay) {
-				GameObject cube = (GameObject)Instantiate (container.shapes[i], spawnPoint.position, Quaternion.identity);
+				Instantiate (container.shapes[i], spawnPoint.position, Quaternion.identity);
 				timer = 0;
 				i++;
 				Bzz.Play ();

@@ -60,7 +60,7 @@ public class UIController:MonoBehaviour {
 		if(uiShowed){
 			timer += Time.deltaTime;
 			if(bullets > 0 && timer > 0.4f && visibleBullets < 6){
-				GameObject newSphere = (GameObject)Instantiate(UISphere, SpawnPoint.position, Quaternion.Euler(0, 0, 0));
+				GameObject newSphere = (GameObject)Instantiate(UISphere, SpawnPoint.position, Quaternion.identity);
 				newSphere.name = "Sphere" + sphereID;
 				newSphere.transform.parent = ballsRoom.transform;
 				spheres.Add(newSphere);
