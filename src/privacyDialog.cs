@@ -49,9 +49,9 @@ public class privacyDialog : MonoBehaviour
         yield return www;
 
         // On a network error no dialog is shown, and it will be asked again next launch.
-        if (www.error != null && www.error.ToString() != string.Empty)
+        if (www.error != null && www.error != string.Empty)
         {
-            Debug.Log(www.error.ToString());
+            Debug.Log(www.error);
             Destroy(this);
             yield break;
         }

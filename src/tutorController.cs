@@ -106,7 +106,7 @@ public class tutorController : MonoBehaviour {
         StartCoroutine(hideTutorAndStart()); 
 
         // Marked as shown only when closed, so quitting midway shows it again.
-        PlayerPrefs.SetInt("showedTutor_" + tutorID.ToString(), 1);
+        PlayerPrefs.SetInt("showedTutor_" + tutorID, 1);
         PlayerPrefs.Save();
     }
 
