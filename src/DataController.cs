@@ -101,9 +101,9 @@ public class DataController : MonoBehaviour {
 		con.shadow = shadow;
 		con.attempts = attempts;
 		XmlSerializer ser = new XmlSerializer(typeof(XMLData)); 
-		StringWriter MapStr = new StringWriter(); 
-		ser.Serialize(MapStr, con);
-		PlayerPrefs.SetString ("xmlData", MapStr.ToString ());
+		StringWriter textWriter = new StringWriter(); 
+		ser.Serialize(textWriter, con);
+		PlayerPrefs.SetString ("xmlData", textWriter.ToString ());
 
 	}
 
@@ -140,9 +140,9 @@ public class DataController : MonoBehaviour {
 		con.shadow = true;
 		con.attempts = 0;
 		XmlSerializer ser = new XmlSerializer(typeof(XMLData)); 
-		StringWriter MapStr = new StringWriter(); 
-		ser.Serialize(MapStr, con);
-		PlayerPrefs.SetString ("xmlData", MapStr.ToString ());
+		StringWriter textWriter = new StringWriter(); 
+		ser.Serialize(textWriter, con);
+		PlayerPrefs.SetString ("xmlData", textWriter.ToString ());
 	}
 
 	public void ResetAll () {
