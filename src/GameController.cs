@@ -322,7 +322,7 @@ public class GameController : MonoBehaviour {
 					} else {
 						LevelWin ();
 					}
-					LevelColmplete ();
+					LevelComplete ();
 				}
 			}
 		}
@@ -338,7 +338,7 @@ public class GameController : MonoBehaviour {
 			} else {
 				LevelWin ();
 			}
-			LevelColmplete ();
+			LevelComplete ();
 		}
 	}
 
@@ -348,7 +348,7 @@ public class GameController : MonoBehaviour {
 		}
 	}
 
-	public void LevelColmplete () {
+	public void LevelComplete () {
 		canPlay = false;
 		ui.hideUI ();
 		int bul = startBullets - currBullets;

@@ -8,14 +8,14 @@ public class Splash:MonoBehaviour {
 			Destroy(gameObject);
 		}
 		if(!show){
-			HideSpalsh();
+			HideSplash();
 		}
 		transform.localPosition = new Vector3(0, 0, 4);
-		Invoke("HideSpalsh", 2f);
+		Invoke("HideSplash", 2f);
 			
 	}
 
-	public void HideSpalsh(){
+	public void HideSplash(){
 		MenuController.menu.mainScreen.SetActive(true);
 		MenuController.menu.mainScreen.tag = "Active";
 		DataController.data.splashed = true;
